@@ -183,51 +183,51 @@ namespace AutoFields
 			Document doc = new Document();
 
 			// create section
-			Section section = new Section(DocumentUnit.Point, new SectionPageSettings("A5", System.Drawing.Printing.PaperKind.A5, true, 583, 827));
+			Section section = new Section(DocumentUnit.Inch, new SectionPageSettings("A5", System.Drawing.Printing.PaperKind.A5, true, 583, 827));
 			doc.Sections.Add(section);
 
 			// page num
-			PageNumAutoField pageNum = new PageNumAutoField(DocumentUnit.Point, 0, 0, 0.2F, 0.2F);
+			PageNumAutoField pageNum = new PageNumAutoField(DocumentUnit.Inch, 0, 0, 0.2F, 0.2F);
 			pageNum.Font = new Font("Times New Roman", 8.25F);
 			section.Footer.RectElements.Add(pageNum);
 
 			// "pager"
-			TextRectElement pager = new TextRectElement("of", DocumentUnit.Point, 0.2F, 0);
+			TextRectElement pager = new TextRectElement("of", DocumentUnit.Inch, 0.2F, 0);
 			// The footer elements share one font and sit at x offsets 0, 0.2 and 0.4, so they read
 			// left to right as page number, "of", page count.
 			pager.Font = pageNum.Font;
 			section.Footer.RectElements.Add(pager);
 
 			// page count
-			PageCountAutoField pageCount = new PageCountAutoField(DocumentUnit.Point, 0.4F, 0, 0.3F, 0.2F);
+			PageCountAutoField pageCount = new PageCountAutoField(DocumentUnit.Inch, 0.4F, 0, 0.3F, 0.2F);
 			pageCount.Font = pageNum.Font;
 			section.Footer.RectElements.Add(pageCount);
 
 			// date/time
-			DateTimeAutoField date = new DateTimeAutoField(DocumentUnit.Point, 0, 0, 1, 0.2F);
+			DateTimeAutoField date = new DateTimeAutoField(DocumentUnit.Inch, 0, 0, 1, 0.2F);
 			date.Font = pageNum.Font;
 			date.CustomFormat = "D";
 			section.Header.RectElements.Add(date);
 
 			// region
-			DocRegion region = new DocRegion(DocumentUnit.Point);
+			DocRegion region = new DocRegion(DocumentUnit.Inch);
 			section.Regions.Add(region);
 
 			// table
-			TableRectElement tableRect = new TableRectElement(DocumentUnit.Point, 0, 0, 50, 5, 5F);
+			TableRectElement tableRect = new TableRectElement(DocumentUnit.Inch, 0, 0, 50, 5, 5F);
 			tableRect.SetBorder(SetBorderStyle.All, new Border(Color.Black, 0.25F));
 			tableRect.Rows[0].BackColor = Color.Silver;
 			tableRect.HeaderRowsCount = 1;
-			tableRect[0, 0].Value = new TextRectElement("Table Header", DocumentUnit.Point, pageNum.Font);
+			tableRect[0, 0].Value = new TextRectElement("Table Header", DocumentUnit.Inch, pageNum.Font);
 			// Cell 1 spans two columns, covering column 2, so column 3 is the next free cell in
 			// the header row.
 			tableRect[0, 1].ColSpan = 2;
-			TextRectElement tableCell00 = new TextRectElement("Merged Cells", DocumentUnit.Point, pageNum.Font);
+			TextRectElement tableCell00 = new TextRectElement("Merged Cells", DocumentUnit.Inch, pageNum.Font);
 			tableCell00.HorizontalAlignment = StringAlignment.Center;
 			tableRect[0, 1].Value = tableCell00;
 
 			// nested table
-			TableRectElement tableRect2 = new TableRectElement(DocumentUnit.Point, 3, 4, 1);
+			TableRectElement tableRect2 = new TableRectElement(DocumentUnit.Inch, 3, 4, 1);
 			tableRect2.SetBorder(SetBorderStyle.All, new Border(Color.Black, 0.25F));
 			// The nested table goes in column 3, the header-row cell after the merged pair.
 			tableRect[0, 3].Value = tableRect2;

@@ -74,14 +74,14 @@ namespace EditorControl_Example
 			TextRectElement textRect2;
 
 			doc = new Document();
-			sec = new Section(DocumentUnit.Centimeter);
+			sec = new Section(DocumentUnit.Millimeter);
 			doc.Sections.Add( sec );
-			reg = new DocRegion(DocumentUnit.Centimeter);
+			reg = new DocRegion(DocumentUnit.Millimeter);
 			sec.Regions.Add( reg );
 
 			textBorder = new Border(Color.Black, 0.25f);
 
-			textRect1 = new TextRectElement("Editing Text",DocumentUnit.Centimeter, 0, 0, 60, new Font("Times New Roman", 12, GraphicsUnit.Point));
+			textRect1 = new TextRectElement("Editing Text",DocumentUnit.Millimeter, 0, 0, 60, new Font("Times New Roman", 12, GraphicsUnit.Point));
 			// Must equal the name of an ElementEditor in the provider ("TextEditor"), or no editor
 			// button is shown for this element.
 			textRect1.EditorId = "TextEditor";
@@ -93,7 +93,7 @@ namespace EditorControl_Example
 			textRect1.TopBorder = textBorder;
 			reg.RectElements.Add( textRect1 );
 
-			textRect2 = new TextRectElement(DateTime.Today.ToString("d"), DocumentUnit.Centimeter, 120, 0, 40, new Font("Times New Roman", 12, GraphicsUnit.Point));
+			textRect2 = new TextRectElement(DateTime.Today.ToString("d"), DocumentUnit.Millimeter, 120, 0, 40, new Font("Times New Roman", 12, GraphicsUnit.Point));
 			// The date handlers cast this value to DateTime, so it must stay a DateTime and keep
 			// the key "Date".
 			textRect2.Parameters.Add( new SimpleParameter("Date", DateTime.Today) );
@@ -125,7 +125,7 @@ namespace EditorControl_Example
 			changeTextAction.AfterHideControl += new EditorControlEventHandler(this.changeTextAction_AfterHideControl);
 			changeTextAction.EditorControlPosition = EditorControlPosition.OutsideLeft;
 			changeTextAction.MarginY = 1;
-			textButton = new EditorButton(DocumentUnit.Centimeter);
+			textButton = new EditorButton(DocumentUnit.Millimeter);
 			textButton.Width = 4;
 			textButton.Height = 4;
 			textButton.MarginX = 1;
@@ -141,7 +141,7 @@ namespace EditorControl_Example
 			changeDateAction.AfterHideControl += new EditorControlEventHandler(this.changeDate_AfterHideControl);
 			changeDateAction.EditorControlPosition = EditorControlPosition.Above;
 			changeDateAction.MarginY = 0.5f;
-			dateButton = new EditorButton(DocumentUnit.Centimeter);
+			dateButton = new EditorButton(DocumentUnit.Millimeter);
 			dateButton.Width = 4;
 			dateButton.Height = 4;
 			dateButton.MarginX = 1;
