@@ -23,7 +23,7 @@ namespace Mocosh.Documents.Design
 			Name = name;
 		}
 
-		public string Name { get; private set; }
+		internal string Name { get; private set; }
 		public List<EditorControlAction> Actions { get; } = new List<EditorControlAction>();
 	}
 
@@ -68,7 +68,7 @@ namespace Mocosh.Documents.Design
 			ControlType = controlType;
 		}
 
-		public Type ControlType { get; private set; }
+		internal Type ControlType { get; private set; }
 		public EditorControlPosition EditorControlPosition { get; set; }
 
 		/// <summary>
@@ -103,7 +103,7 @@ namespace Mocosh.Documents.Design
 			Unit = unit;
 		}
 
-		public DocumentUnit Unit { get; private set; }
+		internal DocumentUnit Unit { get; private set; }
 		public float Width { get; set; }
 		public float Height { get; set; }
 		public float MarginX { get; set; }
