@@ -70,11 +70,11 @@ namespace Mocosh.Documents
 		internal override void Text(string text, Font font, Color color, RectangleF r, StringAlignment alignment)
 		{
 			using (Brush brush = new SolidBrush(color))
-			using (Font world = new Font(font.FontFamily, font.SizeInPoints, font.Style, GraphicsUnit.World))
+			using (Font world = printer ? null : new Font(font.FontFamily, font.SizeInPoints, font.Style, GraphicsUnit.World))
 			using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
 			{
 				format.Alignment = alignment;
-				graphics.DrawString(text, printer ? font : world, brush, r, format);
+				graphics.DrawString(text, world ?? font, brush, r, format);
 			}
 		}
 

@@ -138,8 +138,8 @@ namespace Mocosh.Documents
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
-			RectElement element = ElementAt(e.Location);
-			if (readOnly || element == hover)
+			RectElement element = readOnly ? hover : ElementAt(e.Location);
+			if (element == hover)
 				return;
 			if (hover != null)
 				hover.OnMouseLeave();
@@ -152,8 +152,8 @@ namespace Mocosh.Documents
 		protected override void OnMouseClick(MouseEventArgs e)
 		{
 			base.OnMouseClick(e);
-			RectElement element = ElementAt(e.Location);
-			if (readOnly || element == null)
+			RectElement element = readOnly ? null : ElementAt(e.Location);
+			if (element == null)
 				return;
 			element.OnClick();
 			Invalidate();

@@ -186,14 +186,14 @@ namespace Mocosh.Documents
 			SectionPageSettings paper = Paper;
 			SizeF size = paper.Landscape ? new SizeF(paper.Height * 0.72f, paper.Width * 0.72f) : new SizeF(paper.Width * 0.72f, paper.Height * 0.72f);
 			float left = Document.Points(Unit, MarginLeft);
-			float footerTop = size.Height - Document.Margin - Footer.Height();
-			float top = Document.Margin + Header.Height();
+			float footerTop = size.Height - Document.Margin - Footer.Measure();
+			float top = Document.Margin + Header.Measure();
 			float y = top;
 			Page page = null;
 			foreach (DocRegion region in Regions)
 			{
 				float marginTop = Document.Points(region.Unit, region.MarginTop);
-				float height = region.Height();
+				float height = region.Measure();
 				if (page == null || (y > top && y + marginTop + height > footerTop))
 				{
 					page = NewPage(pages, size, left, footerTop);
@@ -235,20 +235,28 @@ namespace Mocosh.Documents
 		public float MarginTop { get; set; }
 		public List<RectElement> RectElements { get; set; } = new List<RectElement>();
 
-		internal float Height()
+		/// <summary>
+		/// Measures the elements into the size of their Bounds and gives the region's height.
+		/// </summary>
+		internal float Measure()
 		{
 			float height = 0;
 			foreach (RectElement element in RectElements)
-				height = Math.Max(height, Document.Points(element.Unit, element.Y) + element.Measure().Height);
+			{
+				element.Bounds.Size = element.Measure();
+				height = Math.Max(height, Document.Points(element.Unit, element.Y) + element.Bounds.Height);
+			}
 			return height;
 		}
 
+		/// <summary>
+		/// Puts the measured elements on the page, from the region's top left at left, top.
+		/// </summary>
 		internal void Place(Page page, float left, float top)
 		{
 			foreach (RectElement element in RectElements)
 			{
-				SizeF size = element.Measure();
-				element.Bounds = new RectangleF(left + Document.Points(element.Unit, element.X), top + Document.Points(element.Unit, element.Y), size.Width, size.Height);
+				element.Bounds.Location = new PointF(left + Document.Points(element.Unit, element.X), top + Document.Points(element.Unit, element.Y));
 				page.Items.Add(element);
 			}
 		}

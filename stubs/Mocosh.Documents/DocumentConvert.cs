@@ -137,7 +137,11 @@ namespace Mocosh.Documents
 						Append("<td colspan=\"{0}\" style=\"position:relative;padding:0;vertical-align:top;height:{1}pt;{2}\">", span[2], r.Height,
 							Borders(cell.LeftBorder, cell.TopBorder, cell.RightBorder, cell.BottomBorder));
 						if (cell.Value != null)
-							Element(cell.Value, TableRectElement.ContentBounds(r, cell.Value), page);
+						{
+							RectangleF content = cell.Value.Bounds;
+							content.Offset(-r.X, -r.Y);
+							Element(cell.Value, content, page);
+						}
 						html.Append("</td>");
 					}
 				html.Append("</tr>");

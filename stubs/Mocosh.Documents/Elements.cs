@@ -18,7 +18,8 @@ namespace Mocosh.Documents
 		internal static readonly Font DefaultFont = new Font("Times New Roman", 8.25f);
 
 		/// <summary>
-		/// Where the last layout put this element on its page, in points.
+		/// Where the last layout put this element, in points: on its page, or, in a table cell, from
+		/// the table's top left.
 		/// </summary>
 		internal RectangleF Bounds;
 

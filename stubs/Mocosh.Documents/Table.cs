@@ -24,7 +24,8 @@ namespace Mocosh.Documents
 		internal const float Padding = 1;
 
 		/// <summary>
-		/// The column widths and row heights in points, from the last Measure().
+		/// The column widths and row heights in points, from the last Measure(), which also lays the
+		/// cells' content out into their Bounds, as wide as their cell so that a text aligns in it.
 		/// </summary>
 		internal float[] ColumnWidths, RowHeights;
 
@@ -99,17 +100,6 @@ namespace Mocosh.Documents
 			return new RectangleF(Sum(ColumnWidths, 0, span[1]), Sum(RowHeights, 0, span[0]), Sum(ColumnWidths, span[1], span[2]), RowHeights[span[0]]);
 		}
 
-		/// <summary>
-		/// The rectangle of a cell's content, from the cell's top left; as wide as the cell, so that
-		/// a text aligns inside it.
-		/// </summary>
-		internal static RectangleF ContentBounds(RectangleF cell, RectElement value)
-		{
-			SizeF size = value.Measure();
-			float x = Padding + Document.Points(value.Unit, value.X);
-			return new RectangleF(x, Padding + Document.Points(value.Unit, value.Y), Math.Max(size.Width, cell.Width - x - Padding), size.Height);
-		}
-
 		internal override SizeF Measure()
 		{
 			Column last = Columns[Columns.Count - 1];
@@ -119,18 +109,37 @@ namespace Mocosh.Documents
 					last.Width -= column.Width;
 			ColumnWidths = Columns.ConvertAll(delegate(Column column) { return Document.Points(Unit, column.Width); }).ToArray();
 			RowHeights = new float[Rows.Count];
-			for (int pass = 1; pass <= 2; pass++)
-				foreach (int[] span in Spans())
+			List<int[]> spans = new List<int[]>(Spans());
+			SizeF[] sizes = new SizeF[spans.Count];
+			for (int i = 0; i < spans.Count; i++)
+			{
+				RectElement value = this[spans[i][0], spans[i][1]].Value;
+				SizeF offset = new SizeF(Padding, Padding);
+				if (value == null)
+					sizes[i] = new SizeF(0, Canvas.MeasureText("Ag", DefaultFont).Height);
+				else
 				{
-					RectElement value = this[span[0], span[1]].Value;
-					SizeF size = value == null ? new SizeF(0, Canvas.MeasureText("Ag", DefaultFont).Height) : value.Measure();
-					if (value != null)
-						size += new SizeF(Document.Points(value.Unit, value.X), Document.Points(value.Unit, value.Y));
-					float extra = size.Width + 2 * Padding - Sum(ColumnWidths, span[1], span[2]);
-					if (pass == 1 && span[2] == 1 && extra > 0 || pass == 2 && span[2] > 1 && extra > 0)
-						ColumnWidths[span[1] + span[2] - 1] += extra;
-					RowHeights[span[0]] = Math.Max(RowHeights[span[0]], size.Height + 2 * Padding);
+					offset += new SizeF(Document.Points(value.Unit, value.X), Document.Points(value.Unit, value.Y));
+					sizes[i] = value.Measure();
+					value.Bounds = new RectangleF(offset.ToPointF(), sizes[i]);
 				}
+				sizes[i] += offset + new SizeF(Padding, Padding);
+				RowHeights[spans[i][0]] = Math.Max(RowHeights[spans[i][0]], sizes[i].Height);
+			}
+			for (int pass = 1; pass <= 2; pass++)
+				for (int i = 0; i < spans.Count; i++)
+				{
+					float extra = sizes[i].Width - Sum(ColumnWidths, spans[i][1], spans[i][2]);
+					if (extra > 0 && (spans[i][2] == 1) == (pass == 1))
+						ColumnWidths[spans[i][1] + spans[i][2] - 1] += extra;
+				}
+			foreach (int[] span in spans)
+			{
+				RectElement value = this[span[0], span[1]].Value;
+				RectangleF cell = CellBounds(span);
+				if (value != null)
+					value.Bounds = new RectangleF(cell.X + value.Bounds.X, cell.Y + value.Bounds.Y, Math.Max(value.Bounds.Width, cell.Width - value.Bounds.X - Padding), value.Bounds.Height);
+			}
 			return new SizeF(Sum(ColumnWidths, 0, ColumnWidths.Length), Sum(RowHeights, 0, RowHeights.Length));
 		}
 
@@ -146,8 +155,8 @@ namespace Mocosh.Documents
 				r.Offset(bounds.Location);
 				if (cell.Value != null)
 				{
-					RectangleF content = ContentBounds(r, cell.Value);
-					content.Offset(r.Location);
+					RectangleF content = cell.Value.Bounds;
+					content.Offset(bounds.Location);
 					cell.Value.Paint(canvas, content, page);
 				}
 				Border.Draw(canvas, r, cell.LeftBorder, cell.TopBorder, cell.RightBorder, cell.BottomBorder);
