@@ -222,9 +222,9 @@ namespace AutoFields
 			// Cell 1 spans two columns, covering column 2, so column 3 is the next free cell in
 			// the header row.
 			tableRect[0, 1].ColSpan = 2;
-			TextRectElement tableCell00 = new TextRectElement("Merged Cells", DocumentUnit.Inch, pageNum.Font);
-			tableCell00.HorizontalAlignment = StringAlignment.Center;
-			tableRect[0, 1].Value = tableCell00;
+			TextRectElement tableCell01 = new TextRectElement("Merged Cells", DocumentUnit.Inch, pageNum.Font);
+			tableCell01.HorizontalAlignment = StringAlignment.Center;
+			tableRect[0, 1].Value = tableCell01;
 
 			// nested table
 			TableRectElement tableRect2 = new TableRectElement(DocumentUnit.Inch, 3, 4, 1);
