@@ -365,12 +365,12 @@ namespace CreateDocument
             if (docViewer1.Document != null)
             {
 				//Get the image from assembly
-                System.IO.Stream mStream = this.GetType().Assembly.GetManifestResourceStream("CreateDocument.Image.jpg");
-                byte[] mImageData = new byte[mStream.Length];
-                mStream.Read(mImageData, 0, (int)mStream.Length);
-                mStream.Close();
+                System.IO.Stream imageStream = this.GetType().Assembly.GetManifestResourceStream("CreateDocument.Image.jpg");
+                byte[] imageData = new byte[imageStream.Length];
+                imageStream.Read(imageData, 0, (int)imageStream.Length);
+                imageStream.Close();
 
-                ImageRectElement image = new ImageRectElement(mImageData,
+                ImageRectElement image = new ImageRectElement(imageData,
                     DocumentUnit.Document, 30, 0, 50, 76);
 
                 DocRegion region = new DocRegion(DocumentUnit.Document);
