@@ -31,9 +31,9 @@ namespace CreateDocument
 
 		public Form1()
 		{
-			///
-			/// Required for Windows Form Designer support
-			///
+			//
+			// Required for Windows Form Designer support
+			//
 			InitializeComponent();
 		}
 
