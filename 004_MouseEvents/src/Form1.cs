@@ -15,7 +15,8 @@ namespace MouseEvents
 		{
 			// Stays null, so Dispose skips it.
 			this.components = null;
-			this.InitializeComponent();		}
+			this.InitializeComponent();
+		}
 		
 		protected override void Dispose(bool disposing)
 		{
@@ -67,9 +68,7 @@ namespace MouseEvents
 
 			TextRectElement textRect = new TextRectElement("Click this Text",
 				DocumentUnit.Millimeter, 5, 5, 40);
-			textRect.Font = new Font(			"Arial",
-			10,
-			FontStyle.Underline,		GraphicsUnit.Point	);
+			textRect.Font = new Font("Arial", 10, FontStyle.Underline, GraphicsUnit.Point);
 			region.RectElements.Add(textRect);
 
 			textRect.MouseEnter += new EventHandler(text_Enter);
