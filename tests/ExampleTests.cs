@@ -15,9 +15,9 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// The jobs of ../shared/jobs.md, each through its form's own handlers, as its buttons call them.
+	/// The four example programs, each through its form's own handlers, as its buttons call them.
 	/// </summary>
-	public class JobTests
+	public class ExampleTests
 	{
 		static object Field(Form form, string name)
 		{
@@ -40,7 +40,7 @@ namespace Tests
 			return page.Items.OfType<TextRectElement>().Select(t => t.GetText(page)).ToArray();
 		}
 
-		static Document CreateDocument002(Form form)
+		static Document ClickCreateDocumentSteps(Form form)
 		{
 			foreach (string handler in new[] { "btnCreate_Click", "btnChangeText_Click", "btnAddTable_Click", "btnFillTable_Click" })
 				Click(form, handler);
@@ -132,7 +132,7 @@ namespace Tests
 		public void CreateDocument_ToHtml_WritesTheImageFile()
 		{
 			HtmlImage[] images = null;
-			string html = DocumentConvert.ToHtml(CreateDocument002(new CreateDocument.Form1()), "b.files\\", ref images);
+			string html = DocumentConvert.ToHtml(ClickCreateDocumentSteps(new CreateDocument.Form1()), "b.files\\", ref images);
 			HtmlImage image = Assert.Single(images);
 			Assert.Equal("b.files\\image1.jpg", image.Path);
 			Assert.Equal(0xFF, image.ImageRaw[0]);
@@ -144,7 +144,7 @@ namespace Tests
 		public void CreateDocument_ToPdf_WritesOnePageWithItsText()
 		{
 			string path = Path.GetTempFileName();
-			DocumentConvert.ToPdf(CreateDocument002(new CreateDocument.Form1()), path);
+			DocumentConvert.ToPdf(ClickCreateDocumentSteps(new CreateDocument.Form1()), path);
 			Process process = Process.Start(new ProcessStartInfo("pdftotext", path + " -") { UseShellExecute = false, RedirectStandardOutput = true });
 			string text = process.StandardOutput.ReadToEnd();
 			Assert.Equal(1, text.Count(c => c == '\f'));
